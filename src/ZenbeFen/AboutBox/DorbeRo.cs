@@ -17,7 +17,7 @@ namespace ZenbeFen.AboutBox
 
         public DorbeRo()
         {
-
+            InitializeComponent();
         }
 
         #endregion
