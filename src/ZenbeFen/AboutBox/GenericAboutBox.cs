@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -84,9 +83,9 @@ namespace ZenbeFen.AboutBox
 
             SuspendLayout();
             int iTop = iMargin;
-            AddRow("Manufacturer", "Manufacturer:", ((AssemblyCompanyAttribute)Attribute.GetCustomAttribute(oAssembly, typeof(AssemblyCompanyAttribute)))?.Company, m_bManufacturerVisible, ref iTop);
+            AddRow("Manufacturer", "Manufacturer:", oAssembly.GetCustomAttribute<AssemblyCompanyAttribute>()?.Company, m_bManufacturerVisible, ref iTop);
             AddRow("Device", GetDeviceTypeVersionLabel(), strDeviceTypeVersion, m_bDeviceVisible, ref iTop);
-            AddRow("Classification", "Classification:", ((AssemblyDescriptionAttribute)Attribute.GetCustomAttribute(oAssembly, typeof(AssemblyDescriptionAttribute)))?.Description, m_bClassificationVisible, ref iTop);
+            AddRow("Classification", "Classification:", oAssembly.GetCustomAttribute<AssemblyDescriptionAttribute>()?.Description, m_bClassificationVisible, ref iTop);
             AddRow("DTM", GetDTMVersionLabel(), strDTMVersion, m_bDTMVisible, ref iTop);
             AddRow("Compile", "Compiled:", File.GetLastWriteTime(oAssembly.Location).ToString(), m_bCompileVisible, ref iTop);
             AddRow("DDVersion", "DD Version:", strClassVersion, m_bDDVersionVisible, ref iTop);
