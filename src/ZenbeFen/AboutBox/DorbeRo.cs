@@ -215,7 +215,7 @@ namespace ZenbeFen.AboutBox
                 strDeviceTypeVersion = "";
                 // A failing COM call to SDKManager is swallowed here. The caller then sees an
                 // empty string and false.
-                SDKTYPELIBLib.ISDKDDInformation3 oSDKinfo = base.SDKManager.DDInformation as SDKTYPELIBLib.ISDKDDInformation3;
+                ISDKDDInformation3 oSDKinfo = base.SDKManager.DDInformation as ISDKDDInformation3;
                 if (oSDKinfo != null)
                 {
                     // The result is true only when the interface cast succeeds. The version string
